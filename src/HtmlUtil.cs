@@ -21,9 +21,8 @@ public class HtmlUtil
 
     public static string Font(string content, uint color)
     {
-        // The hex is lowercase and not zero-padded, so 255 gives "[ff]"; FilterHtml removes only
-        // six-digit colour tags.
-        return "[" + System.Convert.ToString((long)color, 16) + "]" + content + "[-]";
+        // Six lowercase hex digits, so 255 gives "[0000ff]", the colour tag that FilterHtml removes.
+        return "[" + color.ToString("x6") + "]" + content + "[-]";
     }
 
     public static string Font(string content, string color)

@@ -7,9 +7,8 @@ public static class MD5Hash
 {
     public static string Get(string input)
     {
-        // Encoding.Default depends on the platform, so non-ASCII text can hash differently across
-        // devices.
-        return Get(System.Text.Encoding.Default.GetBytes(input));
+        // UTF-8, so non-ASCII text hashes the same on every device.
+        return Get(System.Text.Encoding.UTF8.GetBytes(input));
     }
 
     /// <summary>
