@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The boot as the example joins it, against the resource server stand-in on 127.0.0.1.
+public class BootTests
+{
+    static BootTests()
+    {
+        string url = Cdn.Serve(AppContext.BaseDirectory + "www", "http://127.0.0.1:0").Urls.First();
+        HttpClient.DefaultProxy = new WebProxy(url);
+    }
+
+    // A fresh start of the game on a device whose sd card keeps what it had.
+    static string Device(string root, RuntimePlatform platform)
+    {
+        Application.Quit();
+        Global.packVersionDic.Clear();
+        Global.sdcardVersionDic.Clear();
+        Global.serverVersionDic.Clear();
+        Global.lengthDic.Clear();
+        Global.sdcardVersion = Global.serverVersion = string.Empty;
+        Drive.step = Drive.DriveStep.checkDownload;
+        DriveSdkTool.sdkInit = false;
+        LoginSence.addAction.Clear();
+        typeof(Drive).GetField("checkedV", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Host.Install(root, platform);
+        Host.LayOutBootScene();
+        return root + "/sdcard/";
+    }
+
+    static string[] Boot(string root)
+    {
+        string sd = Device(root, RuntimePlatform.Android);
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Assert.True(Host.Run(() => Host.login != null && Host.login.GetComponents<Component>().Length > 1, 20f));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString().Split('\n').Where(l => l.StartsWith("创建文件:")).Select(l => l.Substring(5 + sd.Length).Trim()).ToArray();
+    }
+
+    static string NewRoot()
+    {
+        return Path.GetTempPath() + "drive-tests/" + Guid.NewGuid().ToString("N");
+    }
+
+    [Fact]
+    public void FirstBootDownloadsTheChangedFilesAndOpensLoginASecondFindsNothing()
+    {
+        string root = NewRoot();
+        string sd = root + "/sdcard/";
+        Directory.CreateDirectory(sd + "ui");
+        File.WriteAllText(sd + "ui/common.ab", "a copy the package already holds");
+
+        Assert.Equal(new[] { "config/item.ab", "ui/login.ab", "md5/md5.ab" }, Boot(root));
+        Assert.False(File.Exists(sd + "ui/common.ab"));
+        Assert.Equal(3, Directory.GetFiles(sd, "*", SearchOption.AllDirectories).Length);
+        Assert.Equal(File.ReadAllText(AppContext.BaseDirectory + "www/beta/android_cn/res/ui/login.ab"), File.ReadAllText(sd + "ui/login.ab"));
+        Assert.Equal(new[] { "LoginSence", "UIMgr", "SdkTool" }, Host.login.GetComponents<Component>().Select(c => c.GetType().Name));
+
+        Assert.Empty(Boot(root));
+    }
+
+    [Fact]
+    public void OffAndroidTheBootGoesStraightToLogin()
+    {
+        string sd = Device(NewRoot(), RuntimePlatform.LinuxPlayer);
+        Assert.True(Host.Run(() => Host.login != null, 1f));
+        Assert.Empty(Directory.GetFileSystemEntries(sd));
+        Assert.Equal(string.Empty, Global.serverVersion);
+    }
+
+    [Fact]
+    public void TheSdkStartsTheCheckAndAForcedAppUpdateStopsTheBoot()
+    {
+        string sd = Device(NewRoot(), RuntimePlatform.Android);
+        Player.Frame(0f);
+        DriveSdkTool sdk = Drive.go.GetComponent<DriveSdkTool>();
+        sdk.callback_checkAppVersion(DriveSdkTool.CHECK_APP_VERSION_GOOD);
+        Assert.Equal(Drive.DriveStep.checkDownload, Drive.step);
+        sdk.callback_checkAppVersion(DriveSdkTool.CHECK_APP_VERSION_ON_FORCE_UPDATE_LOADING);
+        Assert.Equal(Drive.DriveStep.sdkUpdate, Drive.step);
+
+        sdk.callback_init_ok(string.Empty);
+        Assert.True(Host.Run(() => Global.serverVersion == "2", 3f));
+        Host.Run(() => false, 1f);
+        Assert.Empty(Directory.GetFileSystemEntries(sd));
+        Assert.Null(Host.login);
+    }
+
+    [Fact]
+    public void LoginSenceAddsTheGameCodeOnceAndSceneSenceAddsItsThree()
+    {
+        Application.Quit();
+        LoginSence.addAction.Clear();
+        Global.assembly = Assembly.LoadFrom(AppContext.BaseDirectory + "GameCode.dll");
+        GameObject first = new GameObject("first");
+        first.AddComponent<LoginSence>();
+        GameObject second = new GameObject("second");
+        second.AddComponent<LoginSence>();
+        GameObject scene = new GameObject("scene");
+        scene.AddComponent<SceneSence>();
+        Player.Frame(0f);
+
+        Assert.Equal(new[] { "LoginSence", "UIMgr", "SdkTool" }, first.GetComponents<Component>().Select(c => c.GetType().Name));
+        Assert.Empty(second.GetComponents<Component>());
+        Assert.Equal(new[] { "SceneSence", "SceneCtrs", "AutoCam", "ProtectCameraFromWallClip" }, scene.GetComponents<Component>().Select(c => c.GetType().Name));
+    }
+}
