@@ -29,7 +29,7 @@ public static class Host
     {
         Install(Path.Combine(Path.GetTempPath(), "drive-example"), RuntimePlatform.Android);
         LayOutBootScene();
-        if (!Run(() => login != null && login.GetComponents<Component>().Length > 1, 60f))
+        if (!Run(LoginStarted, 60f))
         {
             Console.WriteLine("the login scene did not open");
             return 1;
@@ -37,6 +37,12 @@ public static class Host
         Console.WriteLine("login holds: " + string.Join(", ", Array.ConvertAll(login.GetComponents<Component>(), c => c.GetType().Name)));
         Application.Quit();
         return 0;
+    }
+
+    // The login object holds more than its LoginSence once LoginSence has started.
+    public static bool LoginStarted()
+    {
+        return login != null && login.GetComponents<Component>().Length > 1;
     }
 
     // The device: its package (md5 list and game code bundle) and its sd card, at lowercase paths

@@ -44,7 +44,7 @@ public class BootTests
         Console.SetOut(log);
         try
         {
-            Assert.True(Host.Run(() => Host.login != null && Host.login.GetComponents<Component>().Length > 1, 20f));
+            Assert.True(Host.Run(Host.LoginStarted, 20f));
         }
         finally
         {
