@@ -86,7 +86,7 @@ public class DownLoad : MonoBehaviour
             sw.Write(bytes, 0, bytes.Length);
             ret = true;
         }
-        catch (IOException e)
+        catch (Exception e)
         {
             Debug.LogError(e.Message);
         }

@@ -91,7 +91,7 @@ public class DriveStart : MonoBehaviour
 	private void checkNewVersion(){
 		
 		//加载安装包的md5声明文件
-		_isCompared = true;
+		_isCompared = false;
 		
 		string sdcardVersionPath=Global.getSDCardURL(string.Empty)+ Global.MD5ListPath+ "md5.ab";
 
@@ -157,7 +157,7 @@ public class DriveStart : MonoBehaviour
 				
 			}
 			
-			DriveLoad.load (Global.ResourcesServerPath + Global.resVersion + Global.MD5ListPath + "md5.ab",ServerVersionCB);
+			Drive.loader.Load (new DriveLoadInfo (Global.ResourcesServerPath + Global.resVersion + Global.MD5ListPath + "md5.ab",ServerVersionCB,null,info => Drive.loader.Load (info)));
 			
 			Debug.Log ("当前版本---" + Global.oldVersion);
 		}
@@ -172,6 +172,8 @@ public class DriveStart : MonoBehaviour
 		Global.serverVersion = Global.serverVersionDic["version"];
 		
 		Global.serverVersionDic.Remove("version");
+		
+		Global.serverVersionDic.Remove("isclean");
 		
 		Global.newVersion = Global.serverVersion;
 		

@@ -52,6 +52,9 @@ public class LoadTests
         Assert.Equal("A", File.ReadAllText(dir + "/sdcard/ui/a.ab"));
         Assert.Equal("0|" + server + "ui/none.ab", Download(down, server + "ui/none.ab"));
         Assert.Equal("0|" + server + "cfg/c.ab", Download(down, server + "cfg/c.ab"));
+        Directory.CreateDirectory(dir + "/sdcard/ui/d.ab");
+        File.WriteAllText(dir + "/server/res/ui/d.ab", "D");
+        Assert.Equal("0|" + server + "ui/d.ab", Download(down, server + "ui/d.ab"));
     }
 
     static string Download(DownLoad down, string url)
