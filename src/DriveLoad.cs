@@ -52,7 +52,7 @@ public class DriveLoad : MonoBehaviour
 			if (info._loadComplete != null) {
 				info._loadComplete (info);
 
-				if (info.path.EndsWith ("md5.ab")) {
+				if (info.path.Split ('?') [0].EndsWith ("md5.ab")) {
 					info.www.assetBundle.Unload (true);
 				}
 			}

@@ -60,8 +60,8 @@ public class DriveSdkTool : MonoBehaviour
 			return;
 		}
 		if (Global.isAndroid) {
-			AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+			using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 			jo.Call (methodName, args);
 		} 
 	}
@@ -75,8 +75,8 @@ public class DriveSdkTool : MonoBehaviour
 	public static T callSdk<T>(string methodName, params object[] args)
 	{
 		if (Global.isAndroid) {
-			AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+			using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
 			return jo.Call<T> (methodName, args);
 		} 
 		return default(T);

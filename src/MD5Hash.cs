@@ -16,7 +16,7 @@ public static class MD5Hash
     /// </summary>
     public static string Get(byte[] input)
     {
-        MD5 md5Hash = MD5.Create();
+        using MD5 md5Hash = MD5.Create();
 
         // Compute the hash.
         byte[] data = md5Hash.ComputeHash(input);
@@ -39,7 +39,7 @@ public static class MD5Hash
     // 获得数据流的MD5摘要。
     public static string Get(Stream stream)
     {
-        MD5 md5Hash = MD5.Create();
+        using MD5 md5Hash = MD5.Create();
 
         // Compute the hash.
         byte[] data = md5Hash.ComputeHash(stream);

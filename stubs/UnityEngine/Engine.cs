@@ -175,8 +175,12 @@ namespace UnityEngine
 
     // The device's SDK side: calls reach nothing and return the default; the activity is an
     // object to call on.
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
+        public void Dispose()
+        {
+        }
+
         public AndroidJavaObject(string className, params object[] args)
         {
         }
