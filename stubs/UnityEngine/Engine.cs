@@ -177,11 +177,11 @@ namespace UnityEngine
     // object to call on.
     public class AndroidJavaObject : IDisposable
     {
-        public void Dispose()
+        public AndroidJavaObject(string className, params object[] args)
         {
         }
 
-        public AndroidJavaObject(string className, params object[] args)
+        public void Dispose()
         {
         }
 
