@@ -146,13 +146,13 @@ public class Drive : MonoBehaviour
         {
             Debug.Log("内部人员----------------------测试");
             isInnerPlayer = true;
-            loader.Load(new DriveLoadInfo("http://cdn.game-resources.example/beta/android_cn/test/url.xml",
-                changeUrl, null, info => loader.Load(info)));
+            DriveLoad.load("http://cdn.game-resources.example/beta/android_cn/test/url.xml",
+                changeUrl, loader.Load);
         }
         else
         {
-            loader.Load(new DriveLoadInfo("http://cdn.game-resources.example/beta/android_cn/main/url.xml",
-                changeUrl, null, info => loader.Load(info)));
+            DriveLoad.load("http://cdn.game-resources.example/beta/android_cn/main/url.xml",
+                changeUrl, loader.Load);
         }
     }
 
@@ -212,7 +212,7 @@ public class Drive : MonoBehaviour
             {
                 Global.oldVersion = Global.sdcardVersion;
             }
-            loader.Load(new DriveLoadInfo(Global.ResourcesServerPath + Global.resVersion + Global.MD5ListPath + "md5.ab?" + timeSpan, ServerVersionCB, null, info => loader.Load(info)));
+            DriveLoad.load(Global.ResourcesServerPath + Global.resVersion + Global.MD5ListPath + "md5.ab?" + timeSpan, ServerVersionCB, loader.Load);
             Debug.Log("当前版本---" + Global.oldVersion);
         }
     }

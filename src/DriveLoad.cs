@@ -10,9 +10,9 @@ public class DriveLoad : MonoBehaviour
 	private WWW currentWWW;
 	public Dictionary<string,DriveLoadInfo> loaded = new Dictionary<string, DriveLoadInfo> ();
 	List<DriveLoadInfo> list = new List<DriveLoadInfo> ();
-	public static void load (string url, DriveLoadInfo.OnLoadComplete cb)
+	public static void load (string url, DriveLoadInfo.OnLoadComplete cb, DriveLoadInfo.OnLoadError errorCall = null)
 	{
-		Drive.loader.Load (new DriveLoadInfo (url,cb));
+		Drive.loader.Load (new DriveLoadInfo (url,cb,null,errorCall));
 	}
 	public void Load (DriveLoadInfo info)
 	{

@@ -157,7 +157,7 @@ public class DriveStart : MonoBehaviour
 				
 			}
 			
-			Drive.loader.Load (new DriveLoadInfo (Global.ResourcesServerPath + Global.resVersion + Global.MD5ListPath + "md5.ab",ServerVersionCB,null,info => Drive.loader.Load (info)));
+			DriveLoad.load (Global.ResourcesServerPath + Global.resVersion + Global.MD5ListPath + "md5.ab",ServerVersionCB,Drive.loader.Load);
 			
 			Debug.Log ("当前版本---" + Global.oldVersion);
 		}
