@@ -9,36 +9,31 @@ public class GameTools
 	/// </summary>
 	public static System.Type GetType(string strName)
 	{
-		Type t = null;
-
-		if(t == null)
-		{
-			System.Reflection.Assembly Engine_ass = AppDomain.CurrentDomain.Load("UnityEngine");
-			t = Engine_ass.GetType(strName);
-			if (t == null)
-				t = Engine_ass.GetType("UnityEngine." + strName);
-		}
+		System.Reflection.Assembly engineAssembly = AppDomain.CurrentDomain.Load("UnityEngine");
+		Type t = engineAssembly.GetType(strName);
+		if (t == null)
+			t = engineAssembly.GetType("UnityEngine." + strName);
 		
 
         if (t == null)
         {
 		    // Other names must be namespace-qualified.
-		    System.Reflection.Assembly Game_ass = AppDomain.CurrentDomain.Load("Assembly-CSharp");
+		    System.Reflection.Assembly gameAssembly = AppDomain.CurrentDomain.Load("Assembly-CSharp");
 		
-		    t = Game_ass.GetType(strName);
+		    t = gameAssembly.GetType(strName);
         }
 
 		if (t == null)
 		{
-			System.Reflection.Assembly Game_ass = AppDomain.CurrentDomain.Load("Assembly-CSharp-firstpass");
+			System.Reflection.Assembly firstpassAssembly = AppDomain.CurrentDomain.Load("Assembly-CSharp-firstpass");
 			
-			t = Game_ass.GetType (strName);
+			t = firstpassAssembly.GetType (strName);
 		}
 		
 		if (t == null) 
 		{
-			System.Reflection.Assembly Myclass_ass = AppDomain.CurrentDomain.Load("System");
-			t = Myclass_ass.GetType(strName);
+			System.Reflection.Assembly systemAssembly = AppDomain.CurrentDomain.Load("System");
+			t = systemAssembly.GetType(strName);
 		}
         
 		return t;
