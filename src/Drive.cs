@@ -111,7 +111,7 @@ public class Drive : MonoBehaviour
         _detTime += Time.deltaTime;
         if (Global.isAndroid)
         {
-            if ((DriveSdkTool.sdkInit) || _detTime > 5f)
+            if (DriveSdkTool.sdkInit || _detTime > 5f)
             {
                 checkNewVersion();
             }
@@ -191,9 +191,9 @@ public class Drive : MonoBehaviour
     {
         TextAsset asset = data.asset as TextAsset;
         explainVersion(asset.text, 0);
-        foreach (string connKey in Global.packVersionDic.Keys)
+        foreach (string key in Global.packVersionDic.Keys)
         {
-            VERSION = connKey;
+            VERSION = key;
             break;
         }
         Global.packVersion = Global.packVersionDic[VERSION];
@@ -269,35 +269,35 @@ public class Drive : MonoBehaviour
         Dictionary<string, string> sdcard = Global.sdcardVersionDic;
         Dictionary<string, string> pack = Global.packVersionDic;
         int length = 0;
-        foreach (string serverConnKey in server.Keys)
+        foreach (string resKey in server.Keys)
         {
-            if (serverConnKey == VERSION)
+            if (resKey == VERSION)
             {
                 continue;
             }
-            string truePath = Global.getSDCardURL(serverConnKey);
-            if (pack.ContainsKey(serverConnKey) && pack[serverConnKey] == server[serverConnKey])
+            string sdcardPath = Global.getSDCardURL(resKey);
+            if (pack.ContainsKey(resKey) && pack[resKey] == server[resKey])
             {
-                if (File.Exists(truePath))
+                if (File.Exists(sdcardPath))
                 {
-                    FileInfo file = new FileInfo(truePath);
+                    FileInfo file = new FileInfo(sdcardPath);
                     file.Delete();
                 }
             }
-            else if (!(pack.ContainsKey(serverConnKey) && pack[serverConnKey] == server[serverConnKey]))
+            else
             {
-                if (!(sdcard.ContainsKey(serverConnKey) && sdcard[serverConnKey] == server[serverConnKey]))
+                if (!(sdcard.ContainsKey(resKey) && sdcard[resKey] == server[resKey]))
                 {
-                    if (serverConnKey == Global.MD5ListPath + "md5.ab")
+                    if (resKey == Global.MD5ListPath + "md5.ab")
                     {
-                        _newList.Insert(0, serverConnKey);
+                        _newList.Insert(0, resKey);
                     }
                     else
                     {
-                        _newList.Add(serverConnKey + "?" + server[serverConnKey]);
-                        if (Global.lengthDic.ContainsKey(serverConnKey))
+                        _newList.Add(resKey + "?" + server[resKey]);
+                        if (Global.lengthDic.ContainsKey(resKey))
                         {
-                            length += Global.lengthDic[serverConnKey];
+                            length += Global.lengthDic[resKey];
                         }
                     }
                 }
@@ -332,14 +332,14 @@ public class Drive : MonoBehaviour
     {
         Debug.Log("下载结果：" + r);
         string[] result = r.Split('|');
-        string short_url = result[1].Replace(Global.ResourcesServerPath + Global.resVersion, string.Empty).Split('?')[0];
+        string shortUrl = result[1].Replace(Global.ResourcesServerPath + Global.resVersion, string.Empty).Split('?')[0];
         if ("1" == result[0])
         {
             _newList.RemoveAt(0);
             _isDownloadFail = false;
-            if (Global.lengthDic.ContainsKey(short_url))
+            if (Global.lengthDic.ContainsKey(shortUrl))
             {
-                loadedSize += Global.lengthDic[short_url];
+                loadedSize += Global.lengthDic[shortUrl];
             }
             loadView.setPro(loadedSize, -1f);
         }

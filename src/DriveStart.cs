@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using System;
-using System.Security.Cryptography;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -97,9 +96,7 @@ public class DriveStart : MonoBehaviour
 
 		DriveLoad.load(Global.getLocalURL(string.Empty) + Global.MD5ListPath + "md5.ab",PackVersion);
 		
-		bool exits=System.IO.File.Exists(sdcardVersionPath);
-		
-		if(exits){
+		if(File.Exists(sdcardVersionPath)){
 			
 			DriveLoad.load("file://"+sdcardVersionPath,SDCardVersion);
 		}else{
@@ -328,11 +325,7 @@ public class DriveStart : MonoBehaviour
 			Debug.Log ("下载结果：" + r);
 			string[] cbs = r.Split ('|');
 
-			bool b = "1"==cbs[0];
-
-			string path= cbs[1].Replace(Global.ResourcesServerPath+Global.resVersion,string.Empty);
-		   
-			if(b){
+			if("1"==cbs[0]){
 				
 				_newList.RemoveAt(0);
 				
