@@ -7,17 +7,17 @@ public class DriveLoadView : MonoBehaviour {
 	public Text StatusLabel;
 	public Image bar;
 	public GameObject ProgressKnob;
-	float wid;
-	string s2="检查更新";
+	float barWidth;
+	string statusText="检查更新";
 	public float total;
-	string str=".";
-	float temp;
+	string dots=".";
+	float dotTime;
 
 
 
 	// Use this for initialization
 	void Start () {
-		wid = bar.rectTransform.sizeDelta.x;
+		barWidth = bar.rectTransform.sizeDelta.x;
 
 		setPro (0);
 	}
@@ -33,7 +33,7 @@ public class DriveLoadView : MonoBehaviour {
 		
 		if (all == 0) {
 			SizeText.text = string.Empty;
-			bar.rectTransform.sizeDelta = new Vector2 (wid, bar.rectTransform.sizeDelta.y);
+			bar.rectTransform.sizeDelta = new Vector2 (barWidth, bar.rectTransform.sizeDelta.y);
 			
 			ProgressKnob.transform.localPosition=new Vector3(-bar.rectTransform.sizeDelta.x+20f,0);
 			
@@ -43,45 +43,45 @@ public class DriveLoadView : MonoBehaviour {
 			
 			left=all;
 		}
-		s2="加载中";
+		statusText="加载中";
 		SizeText.text =string.Format("{0}/{1}",getSize(left),getSize(all));
 		
-		bar.rectTransform.sizeDelta = new Vector2 (((all-left)/all)*wid, bar.rectTransform.sizeDelta.y);
+		bar.rectTransform.sizeDelta = new Vector2 (((all-left)/all)*barWidth, bar.rectTransform.sizeDelta.y);
 		
 		ProgressKnob.transform.localPosition=new Vector3(-bar.rectTransform.sizeDelta.x+20f,0);
 		
 	}
-	string getSize(float b)
+	string getSize(float bytes)
 	{
-		int c=Mathf.FloorToInt(b/1024);
+		int kb=Mathf.FloorToInt(bytes/1024);
 		
-		if (c > 1024) {
+		if (kb > 1024) {
 			
-			return Mathf.FloorToInt(c/1024f) +"Mb";
+			return Mathf.FloorToInt(kb/1024f) +"Mb";
 		}
-		return c+"Kb";
+		return kb+"Kb";
 	}
 
 
 	
 	// Update is called once per frame
 	void Update () {
-		temp+=Time.deltaTime;
-		if (temp>1) {
+		dotTime+=Time.deltaTime;
+		if (dotTime>1) {
 
-			temp=0f;
-			if(str.Length<5)
+			dotTime=0f;
+			if(dots.Length<5)
 			{
-				str+=" .";
+				dots+=" .";
 			}
 			else
 			{
-				str=" .";
+				dots=" .";
 			}
 			
 		}
 
-		StatusLabel.text=s2+str;
+		StatusLabel.text=statusText+dots;
 		if (Input.GetKeyDown (KeyCode.A)) {
 			setPro(test+=18801,-1);
 			Debug.Log (test);
