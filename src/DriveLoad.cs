@@ -100,17 +100,17 @@ public class DriveLoadInfo
 	public OnLoadError _loadError;
 	public OnPerAssetComplete _perAssetComplete;
 	public OnProgress completeProgress;
-	public delegate void OnLoadComplete (DriveLoadInfo DriveLoadInfo = null);
+	public delegate void OnLoadComplete (DriveLoadInfo info = null);
 	
-	public delegate void OnLoadError (DriveLoadInfo DriveLoadInfo);
+	public delegate void OnLoadError (DriveLoadInfo info);
 	
-	public delegate void OnPerAssetComplete (DriveLoadInfo DriveLoadInfo);
+	public delegate void OnPerAssetComplete (DriveLoadInfo info);
 	
 	public delegate void OnProgress (float process);
-	public DriveLoadInfo (string path, OnLoadComplete complateCall, object data = null, OnLoadError errorCall = null, OnProgress completeProgress = null)
+	public DriveLoadInfo (string path, OnLoadComplete completeCall, object data = null, OnLoadError errorCall = null, OnProgress completeProgress = null)
 	{
 		this.path = path;
-		this._loadComplete = complateCall;
+		this._loadComplete = completeCall;
 		this.data = data;
 		this._loadError = errorCall;
 		this.completeProgress = completeProgress;
