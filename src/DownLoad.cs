@@ -66,13 +66,13 @@ public class DownLoad : MonoBehaviour
     public static bool CreateFile(string path, string fileName, byte[] bytes)
     {
         Stream sw = null;
-        string fulName = path + "/" + fileName;
-        string folder = fulName.Substring(0, fulName.LastIndexOf("/"));
+        string fullName = path + "/" + fileName;
+        string folder = fullName.Substring(0, fullName.LastIndexOf("/"));
         bool ret = false;
         try
         {
             DirectoryInfo dir = new DirectoryInfo(folder);
-            FileInfo file = new FileInfo(fulName);
+            FileInfo file = new FileInfo(fullName);
             if (!dir.Exists)
             {
                 dir.Create();
@@ -81,7 +81,7 @@ public class DownLoad : MonoBehaviour
             {
                 file.Delete();
             }
-            Debug.Log("创建文件:" + fulName);
+            Debug.Log("创建文件:" + fullName);
             sw = new FileStream(file.FullName, FileMode.Create, FileAccess.Write);
             sw.Write(bytes, 0, bytes.Length);
             ret = true;

@@ -5,8 +5,8 @@ using UnityEngine;
 
 public class GameLogger : IRecord
 {
-    private System.IO.FileStream mFile;
-    private System.IO.BinaryWriter mFileWriter;
+    private FileStream mFile;
+    private BinaryWriter mFileWriter;
     public Queue<string> queueWWW = new Queue<string>();
     public GameLogger()
     {
@@ -101,7 +101,7 @@ public class GameLogger : IRecord
             form.AddField("platform", Application.platform.ToString());
             form.AddField("content", queueWWW.Dequeue());
 
-            WWW www = new WWW(string.Empty, form);
+            new WWW(string.Empty, form);
         }
     }
 

@@ -10,8 +10,7 @@ public class TranSlate
 
     public static Vector2 AngleChangeVec2()
     {
-		Vector2 vec2 = new Vector2();
-        return vec2;
+        return new Vector2();
     }
     //vector 向量
     public static float Vec2ChangeAngle(Vector2 pos1, Vector2 pos2)
@@ -114,11 +113,11 @@ public class TranSlate
 		return newVec2;
 	}
 	//比较大小 赋值
-	public static float GetTrue(float num,float betweenMaxNum,float betweemMinNum){
+	public static float GetTrue(float num,float betweenMaxNum,float betweenMinNum){
 		
-		if(num<betweemMinNum){
+		if(num<betweenMinNum){
 			
-			return betweemMinNum;
+			return betweenMinNum;
 		}else if(num > betweenMaxNum){
 			
 			return betweenMaxNum;
