@@ -47,7 +47,7 @@ public class Drive : MonoBehaviour
 
     private int _currentLength = 0;
 
-    private string VERSION = "version";
+    private string versionKey = "version";
 
     private List<string> _newList = new List<string>();
 
@@ -180,8 +180,8 @@ public class Drive : MonoBehaviour
     {
         TextAsset asset = info.asset as TextAsset;
         explainVersion(asset.text, 2);
-        Global.sdcardVersion = Global.sdcardVersionDic[VERSION];
-        Global.sdcardVersionDic.Remove(VERSION);
+        Global.sdcardVersion = Global.sdcardVersionDic[versionKey];
+        Global.sdcardVersionDic.Remove(versionKey);
         _sdcardComplete = true;
         _defineVersion();
         Debug.Log("sdcard版本---" + Global.sdcardVersion);
@@ -193,11 +193,11 @@ public class Drive : MonoBehaviour
         explainVersion(asset.text, 0);
         foreach (string key in Global.packVersionDic.Keys)
         {
-            VERSION = key;
+            versionKey = key;
             break;
         }
-        Global.packVersion = Global.packVersionDic[VERSION];
-        Global.packVersionDic.Remove(VERSION);
+        Global.packVersion = Global.packVersionDic[versionKey];
+        Global.packVersionDic.Remove(versionKey);
         _packComplete = true;
         _defineVersion();
         Debug.Log("安装包版本---" + Global.packVersion);
@@ -221,8 +221,8 @@ public class Drive : MonoBehaviour
     {
         TextAsset asset = data.asset as TextAsset;
         explainVersion(asset.text, 1);
-        Global.serverVersion = Global.serverVersionDic[VERSION];
-        Global.serverVersionDic.Remove(VERSION);
+        Global.serverVersion = Global.serverVersionDic[versionKey];
+        Global.serverVersionDic.Remove(versionKey);
         Global.newVersion = Global.serverVersion;
         compareVersion();
         Debug.Log("服务器版本---" + Global.serverVersion);
@@ -271,7 +271,7 @@ public class Drive : MonoBehaviour
         int length = 0;
         foreach (string resKey in server.Keys)
         {
-            if (resKey == VERSION)
+            if (resKey == versionKey)
             {
                 continue;
             }

@@ -28,14 +28,14 @@ public class DriveLoad : MonoBehaviour
 		if (!isLoading) {
 			if (list != null && list.Count > 0) {
 				//开始加载下一个文件
-				DriveLoadInfo l = list [0];
+				DriveLoadInfo next = list [0];
 				list.RemoveAt (0);
-				if(loaded.ContainsKey(l.path))
+				if(loaded.ContainsKey(next.path))
 				{
-					l._loadComplete(loaded[l.path]);
+					next._loadComplete(loaded[next.path]);
 					return;
 				}
-				StartCoroutine (LoadWWWAsync (l));
+				StartCoroutine (LoadWWWAsync (next));
 			}
 		}
 	}
